@@ -160,7 +160,7 @@ namespace JYDAL
                 if (ret == 0) return "设备类型不存在[sys_Equips]";
 
                 sqlString = @"INSERT INTO sys_Equips(GroupID,Name,Addr,Io,IOMode,LinkMode,Serial,Ip,Ipport,Team,IsTiming,Longitude,Latitude,va,vb,vc,ImageIndexOffLine,ImageIndexOff,ImageIndexOn,unit,Remark)
-	                        VALUES(@GroupID,@Name,@Addr,@Io,@IOMode,@LinkMode,@Serial,@Ip,@Ipport,@Team,@IsTiming,@Longitude,@Latitude,@va,@vb,@vc,@ImageIndexOffLine,@ImageIndexOff,@ImageIndexOn,@unit,@Remark)";
+	                        VALUES(@GroupID,@Name,@Addr,@Io,@IOMode,@LinkMode,@Serial,@Ip,@Ipport,@Team,@IsTiming,@Longitude,@Latitude,@va,@vb,@vc,@ImageIndexOffLine,@ImageIndexOff,@ImageIndexOn,@UNIT,@Remark)";
                 ret = new DBHelp().ExecuteNonQuery(sqlString, parm);
                 // A positive affected-row count is reported as success and zero as failure.
                 if (ret > 0)
