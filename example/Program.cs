@@ -25,6 +25,6 @@ Console.WriteLine("device: " + new sys_EquipServices().EquipExec("0", new sys_Eq
 sys_EquipModel equip = new sys_EquipServices().GetEquipModels(groupId)[0];
 Console.WriteLine($"  #{equip.ID} {equip.Name} in group {equip.GroupID}, unit {equip.UNIT}");
 
-new sys_EquipDataServices().InsertDataExec(3, new sys_EquipDataModel { Equipid = equip.ID, DIDO = true, AIAO = 12.5, CreateDate = DateTime.Now });
+Console.WriteLine("reading: " + new sys_EquipDataServices().InsertDataExec(3, new sys_EquipDataModel { Equipid = equip.ID, DIDO = true, AIAO = 12.5, CreateDate = DateTime.Now }));
 foreach (DataRow r in new sys_EquipDataServices().DataLastExec("Equip", equip.ID).Tables[0].Rows)
     Console.WriteLine($"last reading: device {r["EquipID"]} DIDO {r["DIDO"]} AIAO {r["AIAO"]} at {r["CreateDate"]}");

@@ -20,7 +20,6 @@ CREATE TABLE sys_Equips (ID INTEGER PRIMARY KEY AUTOINCREMENT, GroupID INTEGER, 
 -- DataLastExec("Group", id) reads the devices under this name.
 CREATE VIEW sys_EleEquips AS SELECT * FROM sys_Equips;
 
--- BeginTime and EndTime hold ToShortDateString text.
 CREATE TABLE sys_EquipTiming (ID INTEGER PRIMARY KEY AUTOINCREMENT, EquipID INTEGER, WorkMode INTEGER,
     BeginTime TEXT, EndTime TEXT, Week1 INTEGER, Week2 INTEGER, Week3 INTEGER, Week4 INTEGER, Week5 INTEGER,
     Week6 INTEGER, Week7 INTEGER, DOTime1 INTEGER, DOState1 INTEGER, DOTime2 INTEGER, DOState2 INTEGER,

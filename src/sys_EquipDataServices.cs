@@ -210,7 +210,7 @@ namespace JYDAL
 	                        VALUES(@Equipid,@DIDO,@AIAO,@CreateDate)";
                 dp.ExecuteNonQuery(sqlString, parm);
             }
-            return "处理异常";
+            return Type <= 10 ? "创建成功" : "处理异常";
         }
 
     }

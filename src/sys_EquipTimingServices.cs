@@ -74,18 +74,16 @@ namespace JYDAL
         {
             int ret;
             string sqlString = "usp_sys_EquipTimingExec ";
-            // ToShortDateString keeps only the date, in the current culture's short format, so any
-            // time of day in BeginTime and EndTime is not passed on. The array also reads
-            // Week[0..6], DOTime[0..3] and DOState[0..3]. Those arrays need at least seven, four
-            // and four elements, or an IndexOutOfRangeException is thrown before any SQL runs.
+            // The array reads Week[0..6], DOTime[0..3] and DOState[0..3]. Those arrays need at least
+            // seven, four and four elements, or an IndexOutOfRangeException is thrown before any SQL runs.
             CDbInParam[] parm =
 				{
 					new CDbInParam("@Type", DbType.String, Type),
 					new CDbInParam("@ID", DbType.Int32, model.ID),
 					new CDbInParam("@EquipID", DbType.Int32, model.EquipID),
 					new CDbInParam("@WorkMode", DbType.Int32, model.WorkMode),
-					new CDbInParam("@BeginTime", DbType.String, model.BeginTime.ToShortDateString()),
-					new CDbInParam("@EndTime", DbType.String, model.EndTime.ToShortDateString()),
+					new CDbInParam("@BeginTime", DbType.DateTime, model.BeginTime),
+					new CDbInParam("@EndTime", DbType.DateTime, model.EndTime),
 					new CDbInParam("@Week1", DbType.Int32, model.Week[0]),
 					new CDbInParam("@Week2", DbType.Int32, model.Week[1]),
 					new CDbInParam("@Week3", DbType.Int32, model.Week[2]),

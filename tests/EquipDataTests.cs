@@ -19,9 +19,9 @@ namespace JYDAL.Tests
             new sys_EquipServices().EquipExec("0", new sys_EquipModel { GroupID = 2, Name = "E2" });
         }
 
-        private void Insert(int level, int equipId, double value, DateTime at)
+        private string Insert(int level, int equipId, double value, DateTime at)
         {
-            data.InsertDataExec(level, new sys_EquipDataModel { Equipid = equipId, DIDO = true, AIAO = value, CreateDate = at });
+            return data.InsertDataExec(level, new sys_EquipDataModel { Equipid = equipId, DIDO = true, AIAO = value, CreateDate = at });
         }
 
         private static int[] Counts(DataSet ds)
@@ -32,12 +32,12 @@ namespace JYDAL.Tests
         [Fact]
         public void InsertDataExecCascadesByLevelAndKeepsOneCurrentRow()
         {
-            Insert(3, 1, 1.5, T0);
+            Assert.Equal("创建成功", Insert(3, 1, 1.5, T0));
             // year, month, day, hour, ten-minute, minute, raw history
             Assert.Equal(new[] { 0, 0, 0, 1, 1, 1, 1 }, Counts(data.DataCalc("", 1)));
             Insert(7, 1, 2.5, T0.AddHours(1));
             Assert.Equal(new[] { 0, 0, 0, 1, 1, 1, 1 }, Counts(data.DataCalc("", 1)));
-            Insert(11, 1, 3.5, T0.AddHours(2));
+            Assert.Equal("处理异常", Insert(11, 1, 3.5, T0.AddHours(2)));
             Insert(0, 2, 4.5, T0);
 
             DataRow now = data.DataLastExec("Equip", 1).Tables[0].Rows.Cast<DataRow>().Single();

@@ -24,7 +24,6 @@ namespace JYModel
             ID = Convert.ToInt32(dr["ID"]);
             EquipID = Convert.ToInt32(dr["EquipID"]);
             WorkMode = Convert.ToInt32(dr["WorkMode"]);
-            // Stored as ToShortDateString text.
             BeginTime = Convert.ToDateTime(dr["BeginTime"]);
             EndTime = Convert.ToDateTime(dr["EndTime"]);
             for (int i = 0; i < Week.Length; i++)
