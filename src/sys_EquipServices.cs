@@ -45,11 +45,9 @@ namespace JYDAL
         /// <returns></returns>
         public DataSet EquipTeamTable( int id)
         {
-            string sqlString = "usp_sys_EquipTable";
-             
-                // DISTINCT returns each Team value once for the group. Example: three devices in
-                // group 2 with teams X, X and Y give two rows, X and Y.
-                sqlString = @"SELECT DISTINCT  Team FROM sys_Equips WHERE GroupID=@ID";
+            // DISTINCT returns each Team value once for the group. Example: three devices in
+            // group 2 with teams X, X and Y give two rows, X and Y.
+            string sqlString = @"SELECT DISTINCT  Team FROM sys_Equips WHERE GroupID=@ID";
             CDbInParam[] parm =			{				new CDbInParam("@ID", DbType.Int32, id)			};
             return new DBHelp().ExecuteDataSet(sqlString, parm);
         }
@@ -61,8 +59,7 @@ namespace JYDAL
         public List<sys_EquipModel> GetEquipModels(int id)
         {
             List<sys_EquipModel> list = new List<sys_EquipModel>();
-            string sqlString = "usp_sys_EquipGroupTable";
-            sqlString = @"SELECT * FROM sys_Equips WHERE GroupID=@ID";
+            string sqlString = @"SELECT * FROM sys_Equips WHERE GroupID=@ID";
             CDbInParam[] parm =
 				{
 					new CDbInParam("@ID", DbType.Int32, id)
@@ -88,8 +85,7 @@ namespace JYDAL
         /// </summary>
         public sys_EquipModel GetEquipModel(int id)
         {
-            string sqlString = "usp_sys_EquipGroupTable";
-            sqlString = @"SELECT * FROM sys_Equips WHERE ID=@ID";
+            string sqlString = @"SELECT * FROM sys_Equips WHERE ID=@ID";
             CDbInParam[] parm =
 				{
 					new CDbInParam("@ID", DbType.Int32, id)
